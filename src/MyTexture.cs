@@ -1,0 +1,7 @@
+using UnityEngine;
+[System.Serializable]
+public class MyTexture 
+{
+    public string TextAssetPath;
+    public Texture2D TextureRef;
+}
