@@ -145,14 +145,14 @@ public class JuiceMachine : MonoBehaviour {
         
         }
         ResetRscTxt();
-        // Credits offline progress before the machine level is loaded, so offline rewards are
-        // priced at whatever JuiceLevel JuiceObj holds at that point.
-        TimeLeftResume();
         List<int> MachineListLv=new List<int>();
         MachineListLv =ES2.LoadList<int>("KeyMachineLv");
         LvOfMachine = MachineListLv[LevelNum];
         JuiceObj.JuiceLevel = MachineListLv[LevelNum];
         PriceOfJuice.text = JuiceObj.GetCashPrice().ToString();
+        // Credits offline progress once the machine level is loaded, so offline rewards are priced
+        // at that level.
+        TimeLeftResume();
     }
 
     void FixedUpdate()

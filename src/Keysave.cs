@@ -59,4 +59,5 @@ public class Keysave
     public const string KeyFarmer = "KeyFarmer";
     public const string KeyPopUpBooster = "KeyPopUpBooster";
     public const string KeyPopUpJuice = "KeyPopUpJuice";
+    public const string KeyArchivement = "KeyArchivement";
 }

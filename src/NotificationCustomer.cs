@@ -30,11 +30,15 @@ public class NotificationCustomer : MonoBehaviour
         yield return new WaitForSeconds(0.4f);
         ListCustomerLv = ES2.LoadList<int>(Keysave.KeyCustomerLv);
         ListCustomerValue = ES2.LoadList<int>(Keysave.KeyCustomerValue);
-        // Red is only switched on here; a count of zero leaves the badge as it was.
+        // A count of zero hides the badge.
         if (GetNotification() > 0)
         {
             Red.SetActive(true);
             NotiTxt.text = GetNotification().ToString();
+        }
+        else
+        {
+            Red.SetActive(false);
         }
     }
 

@@ -105,6 +105,7 @@ public class PopupFarmer : MonoBehaviour
     IEnumerator WaitAndHide()
     {
         yield return new WaitForSeconds(4f);
+        TitleFarmer.SetActive(false);
     }
 
     /// <summary>

@@ -207,7 +207,7 @@ public class PopupIapControl : MonoBehaviour {
 
     public void BuyClickbyID(int ID)
     {
-        if (PurchaseID > 10)
+        if (ID > 10)
         {
             return;
         }

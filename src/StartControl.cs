@@ -33,6 +33,8 @@ public class StartControl : MonoBehaviour
             ES2.Save<int>(1, Keysave.KeyLevelPlay);
             ES2.Save<int>(1, Keysave.KeyScreenPlay);
             ES2.Save<bool>(false, Keysave.KeyAuto);
+            ES2.Save<int>(0, Keysave.KeyFarmer);
+            ES2.Save<bool>(true, Keysave.KeyPopUpBooster);
 
 
             ES2.Save<int>(MachineLv, Keysave.KeyMachineLv);
