@@ -13,7 +13,9 @@ public static class Program
         string line;
         while (!Engine.quitRequested && (line = Console.ReadLine()) != null && line.Trim() != "quit")
         {
-            string output = Host.Execute(line);
+            string output;
+            try { output = Host.Execute(line); }
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is InvalidCastException) { output = "bad command: " + line; }
             if (output.Length > 0) Console.WriteLine(output);
         }
         Engine.ApplicationQuit();

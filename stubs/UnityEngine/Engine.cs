@@ -168,11 +168,10 @@ namespace UnityEngine
                     if (!b.awoken) { b.awoken = true; Call(b, "Awake"); }
                     if (b.enabled && !b.enableCalled && go.activeInHierarchy && !b.destroyed) { b.enableCalled = true; Call(b, "OnEnable"); }
                 }
-                else if (b.enableCalled)
+                else
                 {
-                    b.enableCalled = false;
                     StopCoroutines(b);
-                    Call(b, "OnDisable");
+                    if (b.enableCalled) { b.enableCalled = false; Call(b, "OnDisable"); }
                 }
             }
         }
