@@ -8,7 +8,6 @@ namespace HedgehogTeam.EasyTouch
     {
         public EasyTouch.SwipeDirection swipe;
         public Vector2 position;
-        public float swipeLength;
 
         /// <summary>The touch point in the world at depth z, seen through the main camera.</summary>
         public Vector3 GetTouchToWorldPoint(float z)
@@ -44,7 +43,7 @@ namespace HedgehogTeam.EasyTouch
         /// <summary>For the host: one swipe across the middle of the screen, start to end.</summary>
         public static void Swipe(SwipeDirection direction)
         {
-            var g = new Gesture { swipe = direction, position = new Vector2(Screen.width / 2f, Screen.height / 2f), swipeLength = 300 };
+            var g = new Gesture { swipe = direction, position = new Vector2(Screen.width / 2f, Screen.height / 2f) };
             Raise(On_SwipeStart, g);
             Raise(On_Swipe, g);
             Raise(On_SwipeEnd, g);

@@ -33,7 +33,7 @@ public class AndroidAdMobController : SA.Common.Pattern.Singleton<AndroidAdMobCo
 {
     public bool IsInited { get; private set; }
     public string InterstisialUnitId { get; private set; }
-    public bool interstitialLoaded;
+    bool interstitialLoaded;
 
     public event Action OnInterstitialLoaded = delegate { };
     public event Action<int> OnInterstitialFailedLoading = delegate { };

@@ -102,8 +102,6 @@ namespace UnityEngine
         internal bool dontDestroy;
         public bool activeSelf { get; internal set; } = true;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -169,12 +167,6 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in components) if (type.IsInstanceOfType(c) && !c.destroyed) return c;
-            return null;
-        }
-
         public Component[] GetComponents() { return components.FindAll(c => !c.destroyed).ToArray(); }
 
         /// <summary>Finds an active object by name.</summary>
@@ -189,7 +181,6 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
-        public string tag = "Untagged";
         internal bool awoken, started, enableCalled;
         public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
     }
@@ -207,11 +198,10 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-        public void StopAllCoroutines() { Engine.StopCoroutines(this); }
         public static void print(object message) { Debug.Log(message); }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentT;
         internal readonly List<Transform> children = new List<Transform>();
@@ -241,12 +231,10 @@ namespace UnityEngine
             if (before != gameObject.activeInHierarchy) Engine.ActiveChanged(gameObject);
         }
 
-        public void SetParent(Transform p) { parent = p; }
         public void SetParent(Transform p, bool worldPositionStays) { if (worldPositionStays) parent = p; else SetParentLocal(p); }
         public Transform root { get { return parentT == null ? this : parentT.root; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
     }
 
     public class RectTransform : Transform
@@ -256,6 +244,5 @@ namespace UnityEngine
             get { return localPosition; }
             set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
         }
-        public Vector2 sizeDelta;
     }
 }

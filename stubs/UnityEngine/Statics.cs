@@ -31,7 +31,7 @@ namespace UnityEngine
         /// <summary>The maximum is exclusive.</summary>
         public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
         /// <summary>The maximum is inclusive.</summary>
-        public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
+        public static float Range(float min, float max) { return min + (max - min) * (rng.Next(0, 16777217) / 16777216f); }
     }
 
     public enum LogType { Error, Assert, Warning, Log, Exception }
@@ -50,7 +50,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None = 0, Escape = 27, Space = 32 }
+    public enum KeyCode { None = 0, Escape = 27 }
 
     public static class Input
     {
@@ -118,9 +118,6 @@ namespace UnityEngine
         public static bool HasKey(string key) { return Values().ContainsKey(key); }
         public static int GetInt(string key, int defaultValue = 0) { return Values().TryGetValue(key, out JsonElement v) ? v.GetInt32() : defaultValue; }
         public static void SetInt(string key, int value) { Set(key, value); }
-        public static string GetString(string key, string defaultValue = "") { return Values().TryGetValue(key, out JsonElement v) ? v.GetString() : defaultValue; }
-        public static void SetString(string key, string value) { Set(key, value); }
-        public static void Save() { }
     }
 
     public static class Resources
