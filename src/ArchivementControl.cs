@@ -27,7 +27,7 @@ public class ArchivementControl : MonoBehaviour
         ResetItem();
     }
 
-    public void ResetItem()
+    void ResetItem()
     {
         int shopLv = ES2.Load<int>(Keysave.KeyShopLevel);
         for (int i = 0; i < ListItem.Count; i++)
