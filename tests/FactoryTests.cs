@@ -445,8 +445,7 @@ public class FactoryTests
     public void RewardBox_OpensOnceAndGrantsItsPrize()
     {
         using var g = new Game();
-        int Total() => g.Coins + GameData.instance.GetSingleBreaker() + GameData.instance.GetRowBreaker()
-            + GameData.instance.GetColumnBreaker() + GameData.instance.GetRainbowBreaker() + GameData.instance.GetOvenBreaker();
+        int Total() => g.Coins + g.Boosters;
         g.Do("click Box 1.BoxReward");
         string shown = g.Text("Box 1.TextItem");
         Assert.Equal("+" + Total(), shown);

@@ -53,6 +53,16 @@ public sealed class Game : IDisposable
     public List<int> List(string key) { return ES2.LoadList<int>(key); }
     public int Coins { get { return GameData.instance.GetPlayerCoin(); } }
 
+    /// <summary>All the match-3 boosters the player holds.</summary>
+    public int Boosters
+    {
+        get
+        {
+            GameData d = GameData.instance;
+            return d.GetSingleBreaker() + d.GetRowBreaker() + d.GetColumnBreaker() + d.GetRainbowBreaker() + d.GetOvenBreaker();
+        }
+    }
+
     /// <summary>Writes one entry of a saved int list.</summary>
     public static void SetIn(string key, int index, int value)
     {

@@ -223,24 +223,18 @@ public class MapTests
         Assert.True(g.Logged("RestorePurchases FAIL. Not supported on this platform"));
     }
 
-    static int Boosters()
-    {
-        GameData d = GameData.instance;
-        return d.GetSingleBreaker() + d.GetRowBreaker() + d.GetColumnBreaker() + d.GetRainbowBreaker() + d.GetOvenBreaker();
-    }
-
     [Fact]
     public void FarmerGifts_OneBoosterOnceAndJuice_TitleHidesAfterFourSeconds()
     {
         using var g = new Game();
         g.Wait(1f);
-        Assert.Equal(0, Boosters());
+        Assert.Equal(0, g.Boosters);
         g.Do("call Farmer AddListFruit 4");
         Assert.Equal(0, g.List(Keysave.KeyListFruit)[0]);
 
         g.Start("Splash", () => ES2.Save<int>(1, Keysave.KeyFarmer));
         g.Wait(0.6f);
-        Assert.Equal(1, Boosters());
+        Assert.Equal(1, g.Boosters);
         Assert.True(g.Active("Farmer.TitleFarmer"));
         Assert.Equal("+1", g.Text("Farmer.AddText"));
         Assert.False(ES2.Load<bool>(Keysave.KeyPopUpBooster));
@@ -253,7 +247,7 @@ public class MapTests
         Assert.True(g.Active("Farmer.TitleFarmer"));
         g.Start("Splash");
         g.Wait(1f);
-        Assert.Equal(1, Boosters());
+        Assert.Equal(1, g.Boosters);
     }
 
     [Fact]

@@ -28,8 +28,7 @@ public class Match3Tests
         g.Start("Splash", () => ES2.Save<int>(1, Keysave.KeyFarmer));
         g.Do("load Play");
         g.Wait(1.5f);
-        Assert.Equal(0, GameData.instance.GetSingleBreaker() + GameData.instance.GetRowBreaker() + GameData.instance.GetColumnBreaker()
-            + GameData.instance.GetRainbowBreaker() + GameData.instance.GetOvenBreaker());
+        Assert.Equal(0, g.Boosters);
         Assert.True(ES2.Load<bool>(Keysave.KeyPopUpBooster));
         g.Do("call Farmer AddListFruit 3");
         Assert.Equal(3, g.List(Keysave.KeyListFruit)[0]);

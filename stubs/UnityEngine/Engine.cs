@@ -183,8 +183,6 @@ namespace UnityEngine
             return list;
         }
 
-        internal static void Activate(GameObject go) { ActiveChanged(go); }
-
         internal static void ActiveChanged(GameObject go)
         {
             if (building) return;
@@ -231,10 +229,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = owner, routine = routine };
-            coroutines.Add(c);
-            c.Advance();
-            return c;
+            return Begin(owner, routine);
         }
 
         internal static void StopCoroutines(MonoBehaviour owner)
@@ -242,9 +237,10 @@ namespace UnityEngine
             foreach (Coroutine c in coroutines) if (c.owner == (object)owner) c.done = true;
         }
 
-        internal static Coroutine Nested(Coroutine parent, IEnumerator routine)
+        /// <summary>Registers the coroutine and runs it to its first yield.</summary>
+        internal static Coroutine Begin(MonoBehaviour owner, IEnumerator routine)
         {
-            var c = new Coroutine { owner = parent.owner, routine = routine };
+            var c = new Coroutine { owner = owner, routine = routine };
             coroutines.Add(c);
             c.Advance();
             return c;
@@ -284,7 +280,7 @@ namespace UnityEngine
             if (y is WaitForSeconds w) resumeAt = Engine.time + w.seconds;
             else if (y is WaitForEndOfFrame) endOfFrame = true;
             else if (y is AsyncOperation || y is Coroutine) waitOn = y;
-            else if (y is IEnumerator e) waitOn = Engine.Nested(this, e);
+            else if (y is IEnumerator e) waitOn = Engine.Begin(owner, e);
         }
     }
 

@@ -59,7 +59,7 @@ namespace UnityEngine
             GameObject copy = CloneTree(source, null, map);
             foreach (var pair in map)
                 if (pair.Key is Component src) CopyFields(src, (Component)pair.Value, map);
-            Engine.Activate(copy);
+            Engine.ActiveChanged(copy);
             return (T)map[original];
         }
 
@@ -134,7 +134,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             Component c = AddComponentRaw(type);
-            Engine.Activate(this);
+            Engine.ActiveChanged(this);
             return c;
         }
 
