@@ -139,14 +139,15 @@ public static class Host
         GameObject go = Find(name);
         if (go == null) return "no object " + name;
         var sb = new StringBuilder();
-        sb.Append(go.name).Append(go.activeInHierarchy ? " (active)" : " (inactive)").Append(" at ").Append(go.transform.position);
+        sb.Append(go.name).Append(go.activeInHierarchy ? " (active)" : " (inactive)").Append(" at ").Append(go.transform.position)
+            .Append(" scale ").Append(go.transform.localScale);
         if (go.transform.parent != null) sb.Append(" in ").Append(go.transform.parent.name);
         foreach (Component c in go.GetComponents().Skip(1))
         {
             sb.Append("\n  ").Append(c.GetType().Name);
-            foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public).Where(f => f.DeclaringType.Namespace != "UnityEngine"))
+            foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
                 sb.Append("\n    ").Append(f.Name).Append(" = ").Append(Describe(f.GetValue(c)));
-            foreach (PropertyInfo p in new[] { "isPlaying", "interactable" }.Select(n => c.GetType().GetProperty(n)).Where(p => p != null))
+            foreach (PropertyInfo p in new[] { "enabled", "isPlaying", "interactable" }.Select(n => c.GetType().GetProperty(n)).Where(p => p != null))
                 sb.Append("\n    ").Append(p.Name).Append(" = ").Append(p.GetValue(c));
         }
         return sb.ToString();

@@ -116,6 +116,8 @@ public static class Scenes
         }).ToList();
         tutorial.levelPopup = opener;
         tutorial.BtnAll = Button("Tutorial.BtnAll", tutorial.NextTab, tutorial.transform).gameObject;
+        tutorial.BtnAll.SetActive(false);
+        tutorial.bgall = Child("Tutorial.bgall", tutorial.transform, false);
         Fill(tutorial);
 
         ItemCanvasPos cash = Fill(Add<ItemCanvasPos>("CashPopup"));

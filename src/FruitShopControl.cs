@@ -29,7 +29,8 @@ public class FruitShopControl : MonoBehaviour
 
     /// <summary>
     /// The away time is taken at once, before the machines resume at 0.2 s; the stock is read once
-    /// StartControl has filled the save.
+    /// StartControl has filled the save, and the cash and jcoin once the machines have credited
+    /// what they made while away.
     /// </summary>
     void Start()
     {
@@ -42,6 +43,7 @@ public class FruitShopControl : MonoBehaviour
         yield return new WaitForSeconds(0.1f);
         FruitRscNum = ES2.LoadList<int>(Keysave.KeyListFruit);
         ResetFruitTxt();
+        yield return new WaitForSeconds(0.2f);
         checkResumeCash(ES2.Load<int>(Keysave.KeyAvariableCash), ES2.Load<int>(Keysave.KeyAvariableJcoin));
     }
 

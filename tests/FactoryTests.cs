@@ -98,6 +98,7 @@ public class FactoryTests
         using var g = new Game();
         g.Start("Splash", Away(15, 7, 2));
         Assert.Equal(18, g.Int(Keysave.KeyAvariableCash));
+        Assert.Equal("18", g.Text("FruitShop.CashTxt"));
         Assert.Equal("3", g.Text("Machine 1.SpawnNum"));
         Assert.True(g.Active("Machine 1.Checked 1"));
 
@@ -373,6 +374,7 @@ public class FactoryTests
 
         g.Start("Splash");
         Assert.False(g.Active("Guide 2"));
+        Assert.False(g.Active("Tutorial.bgall") || g.Active("Tutorial.BtnAll"));
         g.Start("Splash", () => ES2.Save<int>(2, Keysave.KeyLevelPlay));
         Assert.True(g.Active("Guide 2.Page 1"));
         g.Do("click Tutorial.BtnAll");
@@ -429,6 +431,7 @@ public class FactoryTests
         Assert.Equal(1f, g.Obj("Robot").transform.localScale.y);
         g.Do("call Robot Flip");
         Assert.Equal(-1f, g.Obj("Robot").transform.localScale.y);
+        Assert.Contains("scale (1, -1, 1)", g.Do("show Robot"));
     }
 
     [Fact]

@@ -257,6 +257,7 @@ public class MapTests
         Assert.Equal("Farmer 1", g.Get<SpriteRenderer>("FarmerLook.SpriteChar").sprite.name);
         g.Start("Splash", () => ES2.Save<int>(1, Keysave.KeyFarmer));
         Assert.Equal("Farmer 2", g.Get<SpriteRenderer>("FarmerLook.SpriteChar").sprite.name);
+        Assert.Contains("sprite = Farmer 2", g.Do("show FarmerLook.SpriteChar"));
     }
 
     [Fact]
