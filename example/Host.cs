@@ -147,7 +147,7 @@ public static class Host
             sb.Append("\n  ").Append(c.GetType().Name);
             foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
                 sb.Append("\n    ").Append(f.Name).Append(" = ").Append(Describe(f.GetValue(c)));
-            foreach (PropertyInfo p in new[] { "enabled", "isPlaying", "interactable" }.Select(n => c.GetType().GetProperty(n)).Where(p => p != null))
+            foreach (PropertyInfo p in new[] { "enabled", "isPlaying" }.Select(n => c.GetType().GetProperty(n)).Where(p => p != null))
                 sb.Append("\n    ").Append(p.Name).Append(" = ").Append(p.GetValue(c));
         }
         return sb.ToString();
