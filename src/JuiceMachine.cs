@@ -163,7 +163,8 @@ public class JuiceMachine : MonoBehaviour {
         }   
     }
     /// <summary>
-    /// Ticks StartCountTime every TimeStep seconds of fixed time instead of every physics step.
+    /// Ticks StartCountTime once for every TimeStep seconds of fixed time instead of every physics
+    /// step, carrying the overshoot into the next step.
     /// </summary>
     void TimeStepFc()
     {   
@@ -171,9 +172,9 @@ public class JuiceMachine : MonoBehaviour {
         {
             second -= Time.fixedDeltaTime;
         }
-        else if (second <=0)
+        while (second <=0)
         {
-            second = TimeStep;
+            second += TimeStep;
             StartCountTime();
         }
     }

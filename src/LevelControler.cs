@@ -282,7 +282,7 @@ public class LevelControler : MonoBehaviour
             MoveCamera._instance.CameraMoveToNew(_Lvnum+2);
 
             // set reset machine
-            JuiceMachine[_Lvnum].JuiceObj.JuiceLevel = MachineListLv[_Lvnum];
+            JuiceMachine[_Lvnum].JuiceObj.JuiceLevel = MachineListLvP1[_Lvnum];
             JuiceMachine[_Lvnum].PriceOfJuice.text = JuiceMachine[_Lvnum].JuiceObj.GetCashPrice().ToString();
 
             ParUmlock.gameObject.SetActive(true);
@@ -367,7 +367,7 @@ public class LevelControler : MonoBehaviour
         JuiceMachine[_lv].LockStatus.SetActive(false);
         JuiceMachine[_lv].UnlockText.text = ("Upgrade");
 
-        JuiceMachine[_lv].CoinTxt.text = JuiceMachine[_lv].CheckLvPrice().ToString();
+        JuiceMachine[_lv].ResetUpPrice();
 
     }
 

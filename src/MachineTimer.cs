@@ -66,14 +66,15 @@ public class MachineTimer : MonoBehaviour {
 
     void TimeStepFc()
     {
-        // Counts down one TimeStep of real time, then advances the timer by one TimeStep.
+        // Counts down real time and advances the timer by one TimeStep for each TimeStep that
+        // passed, carrying the overshoot into the next step.
         if (second > 0)
         {
             second -= Time.deltaTime;
         }
-        else if (second <= 0)
+        while (second <= 0)
         {
-            second = TimeStep;
+            second += TimeStep;
             StartCountTime();
         }
     }

@@ -16,10 +16,14 @@ public class PopupIapControl : MonoBehaviour {
     int PurchaseID = 99;
     /// <summary>
     /// On first run all popup counters are seeded to 0. On later runs a tier is redrawn
-    /// immediately.
+    /// immediately. A copy kept from an earlier scene is replaced by this scene's one.
     /// </summary>
     void Awake()
     {
+        if (_instance != null && _instance != this)
+        {
+            Destroy(_instance.gameObject);
+        }
         _instance = this;
         if (ES2.Exists(Keysave.KeyPopupNum))
         {

@@ -69,14 +69,14 @@ public class FactoryTests
         Assert.Equal(0, g.List(Keysave.KeyAddedFruit)[0]);
         g.Do("click Machine 1.StartButton");
         Assert.Equal(2, g.List(Keysave.KeyListFruit)[0]);
-        g.Wait(5.2f);
+        g.Wait(3.2f);
         Assert.Equal(7, g.Int(Keysave.KeyAvariableCash));
         Assert.Equal(1, g.Int(Keysave.KeyAvariableJcoin));
         Assert.Equal(1, g.Int(Keysave.KeyAvariableExp));
         Assert.Equal("Machine 1", g.Obj("Juice 1(Clone)").transform.parent.name);
         Assert.InRange(ES2.LoadList<float>(Keysave.KeyLastMachineTime)[0], 25f, 28f);
 
-        g.Wait(45f);
+        g.Wait(29f);
         Assert.Equal(70, g.Int(Keysave.KeyAvariableCash));
         Assert.Equal("x3", g.Text("Machine 1.FruitTxt 1"));
         Assert.Equal(0f, ES2.LoadList<float>(Keysave.KeyLastMachineTime)[0]);
@@ -275,8 +275,8 @@ public class FactoryTests
         using var g = new Game();
         Assert.Equal("Counting!", g.Text("MachineTimer.StartusTxt"));
         Assert.Equal("10", g.Text("MachineTimer.TxtNumber"));
-        g.Wait(1f);
-        Assert.Equal("5", g.Text("MachineTimer.TxtTime"));
+        g.Wait(2.5f);
+        Assert.Equal("3", g.Text("MachineTimer.TxtTime"));
         g.Do("call MachineTimer TimeLeftResume");
         Assert.Equal("Resume!", g.Text("MachineTimer.StartusTxt"));
         Assert.Equal("8", g.Text("MachineTimer.TxtNumber"));
